@@ -42,7 +42,7 @@ namespace MozaTemps
 		private const string CMD_Calibrate = "42";
 		private const int PARAM_FullCalibration = 0x16;
 
-		static readonly TimeSpan MAX_Interval = TimeSpan.FromSeconds(500);
+		internal static readonly TimeSpan MAX_Interval = TimeSpan.FromSeconds(500);
 		private const double MILLIS_Debounce = 333;
 
 		private Timer debounceTimer;

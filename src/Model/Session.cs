@@ -10,8 +10,6 @@ namespace MozaTemps.Model
 	/// </summary>
 	public class Session
 	{
-		private static readonly TimeSpan MAX_Interval = TimeSpan.FromSeconds(500);
-
 		public DateTime StartTime { get; set; }
 		/// <summary>
 		/// The time of the last reading, or StartTime while there is none.
@@ -21,7 +19,7 @@ namespace MozaTemps.Model
 		/// A session is still being logged while its last reading is within the gap that splits
 		/// sessions.
 		/// </summary>
-		public bool IsCurrent => DateTime.Now - EndTime <= MAX_Interval;
+		public bool IsCurrent => DateTime.Now - EndTime <= MozaLogs.MAX_Interval;
 		public List<Reading> Readings { get; } = new List<Reading>();
 		public List<ParamChange> ParamChanges { get; } = new List<ParamChange>();
 		public string Firmware { get; set; } = string.Empty;
