@@ -1,4 +1,5 @@
 using System.IO;
+using System.IO.Compression;
 
 namespace MozaTemps.Tests
 {
@@ -47,6 +48,16 @@ namespace MozaTemps.Tests
 				+ Command("2026-12-01 09:55:00", "42", "16 00 00")
 				+ Command("2026-12-01 10:03:00", "41", "08 00 5A")
 				+ Settings("2026-12-01 10:30:00", "Base B", "2.0.0.1", "\"gameForceFeedbackStrength\":75,\"maximumTorque\":85,\"maximumGameSteeringAngle\":900"));
+		}
+
+		/// <summary>
+		/// The Sample folder as logs.zip.
+		/// </summary>
+		internal static string SampleZip()
+		{
+			string zip = Path.Combine(Directory.CreateTempSubdirectory("moza").FullName, "logs.zip");
+			ZipFile.CreateFromDirectory(Sample(), zip);
+			return zip;
 		}
 	}
 }

@@ -1,7 +1,6 @@
 using System;
 using System.Diagnostics;
 using System.IO;
-using System.IO.Compression;
 using System.Linq;
 using System.Threading.Tasks;
 using MozaTemps.Model;
@@ -72,8 +71,7 @@ namespace MozaTemps.Tests
 		[Fact]
 		public async Task OpensAZipOfTheFolder()
 		{
-			string zip = Path.Combine(Directory.CreateTempSubdirectory("moza").FullName, "logs.zip");
-			ZipFile.CreateFromDirectory(Sample(), zip);
+			string zip = SampleZip();
 
 			var logs = await OpenAsync(zip);
 

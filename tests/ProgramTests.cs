@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.IO.Compression;
 using System.Threading.Tasks;
 using Xunit;
 
@@ -11,8 +10,7 @@ namespace MozaTemps.Tests
 		[Fact]
 		public async Task PrintsTheSessionsPeaksAndSettingsOfAZip()
 		{
-			string zip = Path.Combine(Directory.CreateTempSubdirectory("moza").FullName, "logs.zip");
-			ZipFile.CreateFromDirectory(LogFiles.Sample(), zip);
+			string zip = LogFiles.SampleZip();
 			var output = new StringWriter();
 			var console = Console.Out;
 			Console.SetOut(output);
