@@ -47,6 +47,9 @@ namespace MozaTemps
 
 		private Timer debounceTimer;
 		private FileSystemWatcher? watcher;
+		// One read of either log at a time, so the offsets, Sessions and ParamChanges are not
+		// changed by two watcher or timer callbacks at once.
+		private readonly System.Threading.SemaphoreSlim readLock = new System.Threading.SemaphoreSlim(1, 1);
 		private long sizeTempLog = 0;
 		private long sizePitLog = 0;
 		private List<DateTime?> calibrations = new List<DateTime?>();
@@ -160,34 +163,50 @@ namespace MozaTemps
 
 		private async Task ReadTemperatureLog(string path)
 		{
-			string contents = "";
-			(contents, sizeTempLog) = await ReadFileFromOffset(path, sizeTempLog);
-			var changed = ParseTemperatureLog(contents);
-			OnChanged(new ChangedEventArgs(changed));
+			await readLock.WaitAsync();
+			try
+			{
+				string contents = "";
+				(contents, sizeTempLog) = await ReadFileFromOffset(path, sizeTempLog);
+				var changed = ParseTemperatureLog(contents);
+				OnChanged(new ChangedEventArgs(changed));
+			}
+			finally
+			{
+				readLock.Release();
+			}
 		}
 
 		private async Task ReadPitHouseLog()
 		{
-			string contents = "";
-			(contents, sizePitLog) = await ReadFileFromOffset(Path.Combine(LogPath, PATH_PitHouseLog), sizePitLog);
-			var changed = await ParsePitHouseLog(contents);
-			OnChanged(new ChangedEventArgs(changed));
+			await readLock.WaitAsync();
+			try
+			{
+				string contents = "";
+				(contents, sizePitLog) = await ReadFileFromOffset(Path.Combine(LogPath, PATH_PitHouseLog), sizePitLog);
+				var changed = await ParsePitHouseLog(contents);
+				OnChanged(new ChangedEventArgs(changed));
+			}
+			finally
+			{
+				readLock.Release();
+			}
 		}
 
 
 		/// <summary>
-		/// Returns the text after the given byte offset together with the file's new length, so the
-		/// next call reads only what was appended. If anything fails, it returns empty text and the
-		/// old offset, so the same range is tried again next time.
+		/// Returns the text after the given byte offset together with the offset where the read
+		/// ended, so the next call reads only what was appended. If anything fails, it returns empty
+		/// text and the old offset, so the same range is tried again next time.
 		/// </summary>
 		private async Task<(string, long)> ReadFileFromOffset(string path, long offset)
 		{
 			try
 			{
 				string contents = "";
-				// The length is taken before reading, so bytes appended while reading are read
-				// again on the next call rather than skipped.
-				long newSize = new FileInfo(path).Length;
+				// The new offset is where reading stopped, so bytes appended while reading are
+				// neither skipped nor read again on the next call.
+				long newSize = offset;
 
 				using (StreamReader reader = new StreamReader(path))
 				{
@@ -195,6 +214,7 @@ namespace MozaTemps
 					// character boundary.
 					reader.BaseStream.Seek(offset, SeekOrigin.Begin);
 					contents = await reader.ReadToEndAsync();
+					newSize = reader.BaseStream.Position;
 				}
 
 				return (contents, newSize);

@@ -66,6 +66,17 @@ namespace MozaTemps.Tests
 			File.AppendAllText(Path.Combine(folder, PitHouseLog), Command(now, "41", "08 00 5A"));
 			Assert.Same(logs.Sessions.Single(), await setting.Task.WaitAsync(TimeSpan.FromSeconds(10)));
 			Assert.True(stopwatch.ElapsedMilliseconds >= 300, "the app log is read after the debounce");
+
+			// Appends in quick succession raise events close together; each reading is still taken once.
+			var grown = new TaskCompletionSource(TaskCreationOptions.RunContinuationsAsynchronously);
+			logs.Changed += (sender, e) => { if (logs.Sessions.Single().Readings.Count >= 22) grown.TrySetResult(); };
+			for (int n = 0; n < 20; n++)
+			{
+				File.AppendAllText(Path.Combine(folder, TempLog), Temp(now, 41, 46, 39));
+			}
+			await grown.Task.WaitAsync(TimeSpan.FromSeconds(10));
+			await Task.Delay(500);
+			Assert.Equal(22, logs.Sessions.Single().Readings.Count);
 		}
 
 		[Fact]
