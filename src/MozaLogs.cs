@@ -413,7 +413,7 @@ namespace MozaTemps
 			{
 				try
 				{
-					if (DateTime.TryParse(match.Groups[1].Value, out DateTime time)
+					if (DateTime.TryParse(match.Groups[GRP_DateTime].Value, out DateTime time)
 						&& match.Groups[GRP_CmdID].Success)
 					{
 						int paramCode = 0;
@@ -468,7 +468,7 @@ namespace MozaTemps
 
 			foreach (Match match in matches)
 			{
-				if (DateTime.TryParse(match.Groups[1].Value, out DateTime dtValue))
+				if (DateTime.TryParse(match.Groups[GRP_DateTime].Value, out DateTime dtValue))
 				{
 					try
 					{
