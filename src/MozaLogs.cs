@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
@@ -93,8 +92,6 @@ namespace MozaTemps
 		{
 			await Task.Run(async () => 
 			{ 
-				var stopwatch = Stopwatch.StartNew();
-
 				if (Directory.Exists(path))
 				{
 					this.LogPath = path;
@@ -107,8 +104,6 @@ namespace MozaTemps
 					this.LogPath = path;
 					await ReadStaticFile(path);
 				}
-
-				stopwatch.Stop();
 			});    
 		}
 
@@ -261,12 +256,10 @@ namespace MozaTemps
 		private List<Session> ParseTemperatureLog(string fileContents)
 		{
 			List<Session> changedSessions = new List<Session>();
-			bool isSmall = fileContents.Length < 500;
 			if (!string.IsNullOrEmpty(fileContents))
 			{
 				MatchCollection matches = Regex.Matches(fileContents, REGX_TempLogLine, RegexOptions.Multiline);
 
-				int i = 0;
 				// Incremental reads continue the last known session, so readings appended within
 				// the gap limit extend it instead of starting a new one.
 				Session? currentSession = Sessions.LastOrDefault();
@@ -318,7 +311,6 @@ namespace MozaTemps
 						this.PeakMosFet = Math.Max(this.PeakMosFet, tempMosfet);
 						this.PeakMotor = Math.Max(this.PeakMotor, tempMotor);
 					}
-					i++;
 				}
 
 				if (currentSession != null)
@@ -457,7 +449,6 @@ namespace MozaTemps
 		private List<ParamChange> ParsePitHouseJson(string fileContents)
 		{
 			MatchCollection matches = Regex.Matches(fileContents, REGX_PitHouseJson, RegexOptions.Multiline);
-			int i = 0;
 			List<ParamChange> paramChanges = new List<ParamChange>();
 
 			// Starting from the last known firmware and product name means an unchanged value in
@@ -574,7 +565,6 @@ namespace MozaTemps
 					catch (Exception)
 					{
 					}
-					++i;
 				}
 			}
 
