@@ -343,13 +343,13 @@ namespace MozaTemps
 				await Task.WhenAll(tskJson, tskCmds).ContinueWith(t =>
 				{
 					var paramChanges = tskJson.Result;
-					paramChanges.AddRange(tskCmds.Result.Item1);
+					paramChanges.AddRange(tskCmds.Result.ParamChanges);
 					// The merged list must be sorted by time, because the session loop below walks
 					// it once with a forward-only cursor.
 					paramChanges.Sort();
 					this.ParamChanges.AddRange(paramChanges);
 
-					calibrations.AddRange(tskCmds.Result.Item2);
+					calibrations.AddRange(tskCmds.Result.Calibrations);
 
 					Dictionary<ParamID, ParamChange> pastSessionParams = new Dictionary<ParamID, ParamChange>();
 					int pc = 0;
@@ -395,7 +395,7 @@ namespace MozaTemps
 			return changedSessions;
 		}
 
-		private (List<ParamChange>, List<DateTime?>) ParsePitHouseCmds(string fileContents)
+		private (List<ParamChange> ParamChanges, List<DateTime?> Calibrations) ParsePitHouseCmds(string fileContents)
 		{
 			MatchCollection matches = Regex.Matches(fileContents, REGX_PitHouseCmds, RegexOptions.Multiline);
 			List<ParamChange> paramChanges = new List<ParamChange>();
