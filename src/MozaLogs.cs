@@ -95,12 +95,12 @@ namespace MozaTemps
 				if (Directory.Exists(path))
 				{
 					this.LogPath = path;
-					Name = System.IO.Path.GetFileName(path) ?? "";
+					Name = Path.GetFileName(path) ?? "";
 					await AttachFolder(path);
 				}
 				else if (File.Exists(path))
 				{
-					Name = System.IO.Path.GetFileName(path) ?? "";
+					Name = Path.GetFileName(path) ?? "";
 					this.LogPath = path;
 					await ReadStaticFile(path);
 				}
@@ -153,7 +153,7 @@ namespace MozaTemps
 
 		private async void Watcher_Debounce(object? sender, EventArgs e)
 		{
-				await ReadPitHouseLog();
+			await ReadPitHouseLog();
 		}
 
 		private async Task ReadTemperatureLog(string path)
