@@ -161,8 +161,7 @@ namespace MozaTemps
 			await readLock.WaitAsync();
 			try
 			{
-				string contents = "";
-				(contents, sizeTempLog) = await ReadFileFromOffset(path, sizeTempLog);
+				(string contents, sizeTempLog) = await ReadFileFromOffset(path, sizeTempLog);
 				var changed = ParseTemperatureLog(contents);
 				OnChanged(new ChangedEventArgs(changed));
 			}
@@ -177,8 +176,7 @@ namespace MozaTemps
 			await readLock.WaitAsync();
 			try
 			{
-				string contents = "";
-				(contents, sizePitLog) = await ReadFileFromOffset(Path.Combine(LogPath, PATH_PitHouseLog), sizePitLog);
+				(string contents, sizePitLog) = await ReadFileFromOffset(Path.Combine(LogPath, PATH_PitHouseLog), sizePitLog);
 				var changed = await ParsePitHouseLog(contents);
 				OnChanged(new ChangedEventArgs(changed));
 			}
